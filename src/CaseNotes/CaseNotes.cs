@@ -294,8 +294,8 @@ namespace CaseNotes
                     this.Text = "Forensic CaseNotes: " + FileNameOnly + ".Notes";
                 }
 
-                // save the files
-                toolStripSave.PerformClick();
+                // save the files (only when a case is open: under Mono PerformClick fires on a disabled item)
+                if (toolStripSave.Enabled) toolStripSave.PerformClick();
             }
             // trapping on attempt to write to disposed rich text box so can exit cleanly
             catch (ObjectDisposedException)
@@ -354,9 +354,9 @@ namespace CaseNotes
                 {
                     WriteNewStatus("Converting old case file format...");
                     OTf = new Conversion();
-                    if (OTf.ShowDialog() != DialogResult.OK)
+                    if (OTf.ShowDialog() == DialogResult.OK)
                     {
-                        // user cancelled so don't upgrade for another time
+                        // Only an OK from the conversion dialog marks the data as "NT".
                         CaseLib.DataVersion = "NT";
                     }
                 }
@@ -1038,7 +1038,7 @@ namespace CaseNotes
 
             TabPage theTabPage = this.tabControl.SelectedTab;
             // The context menu acts on the single rich-text box of the selected tab.
-            RichTextBox rTxtBox = (RichTextBox)theTabPage.Controls[0];
+            NoFlickerRTF rTxtBox = (NoFlickerRTF)theTabPage.Controls[0];
 
             if (SelectedMenuOption == "Undo")
             {
@@ -1668,10 +1668,11 @@ namespace CaseNotes
                         CaseLib.SaveChanges(true);
                     }
                 }
+            }
 
-                // Make the hourglass visible on the closing of the program
-                using (CaseLibrary.HourGlass CNHourGlass = new CaseLibrary.HourGlass())
-                {
+            // Make the hourglass visible on the closing of the program
+            using (CaseLibrary.HourGlass CNHourGlass = new CaseLibrary.HourGlass())
+            {
                     // remove the temporary plaintext file
                     File.Delete(CaseLib.CaseFile + ".Plain");
 
@@ -1689,7 +1690,6 @@ namespace CaseNotes
                     // process any pending close events
                     Application.DoEvents();
                     base.OnClosing(e);
-                }
             }
         }
 

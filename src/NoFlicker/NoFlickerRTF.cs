@@ -14,6 +14,12 @@ namespace NoFlicker
         private const int WM_PAINT = 0x000F;
         private static int page;
 
+        // Mono's RichTextBox.SelectAll selects nothing; selecting the whole text works on both.
+        public new void SelectAll()
+        {
+            Select(0, TextLength);
+        }
+
         protected override void WndProc(ref Message m)
         {
             if (m.Msg == WM_PAINT && !_Paint)

@@ -14,37 +14,30 @@ namespace CaseNotes.Tests
     // thread, and reaches the controls of the program's windows by name.
     static class Ui
     {
-        static readonly Queue<KeyValuePair<string, Action<Form>>> steps = new Queue<KeyValuePair<string, Action<Form>>>();
+        static readonly Queue<string> steps = new Queue<string>();
         static readonly List<Form> answered = new List<Form>();
-        static Timer timer;
         public static readonly List<string> Messages = new List<string>();
 
-        // Runs act on the next shown form whose title is title.
+        // Runs act on the next shown form whose title is title, after the steps queued before it.
+        // Each step has its own timer, so that a step can answer a dialog that another step opened.
         public static void When(string title, Action<Form> act)
         {
-            steps.Enqueue(new KeyValuePair<string, Action<Form>>(title, act));
-            if (timer == null)
+            string step = title + "#" + Guid.NewGuid();
+            steps.Enqueue(step);
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
             {
-                timer = new Timer();
-                timer.Interval = 100;
-                timer.Tick += Tick;
-            }
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == title && !answered.Contains(f));
+                if (steps.Peek() == step && form != null)
+                {
+                    steps.Dequeue();
+                    timer.Stop();
+                    answered.Add(form);
+                    act(form);
+                }
+            };
             timer.Start();
-        }
-
-        static void Tick(object sender, EventArgs e)
-        {
-            if (steps.Count == 0)
-            {
-                timer.Stop();
-                return;
-            }
-            Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == steps.Peek().Key && !answered.Contains(f));
-            if (form != null)
-            {
-                answered.Add(form);
-                steps.Dequeue().Value(form);
-            }
         }
 
         // Answers a message box titled title with result, and keeps its text in Messages.
@@ -53,19 +46,21 @@ namespace CaseNotes.Tests
             When(title, f => { Messages.Add(Text(f)); f.DialogResult = result; });
         }
 
+        // The text a form shows; Mono's message box keeps its message in a field of its own.
         public static string Text(Control c)
         {
-            return c.Text + string.Concat(c.Controls.Cast<Control>().Select(Text));
+            System.Reflection.FieldInfo message = c.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            return c.Text + (message == null ? "" : message.GetValue(c)) + string.Concat(c.Controls.Cast<Control>().Select(Text));
         }
 
         public static void AllAnswered()
         {
-            Assert.Empty(steps.Select(s => s.Key));
+            Assert.Empty(steps);
         }
 
         public static T Find<T>(Control parent, string name) where T : Control
         {
-            return (T)parent.Controls.Find(name, true)[0];
+            return parent.Controls.Find(name, true).OfType<T>().First();
         }
 
         public static void Set(Control parent, string name, string text)
@@ -120,9 +115,11 @@ namespace CaseNotes.Tests
             return dir;
         }
 
-        // Starts the main window as Program does.
+        // Starts the main window as Program does, in a fresh process.
         public static CaseNotes Start(params string[] args)
         {
+            CaseLib.ClearCaseData();
+            CaseLib.ClearMetaArray();
             CaseNotes main = new CaseNotes(args);
             main.Show();
             Application.DoEvents();
@@ -161,9 +158,15 @@ namespace CaseNotes.Tests
             AllAnswered();
         }
 
+        // File > Exit, saving any unsaved changes.
         public static void Exit(CaseNotes main)
         {
-            main.Close();
+            if (CaseLib.CaseFileDirty | CaseLib.User1Dirty | CaseLib.User2Dirty | CaseLib.User3Dirty | CaseLib.User4Dirty)
+            {
+                Reply("Unsaved Changes", DialogResult.Yes);
+            }
+            Item(main, "exitToolStripMenuItem").PerformClick();
+            AllAnswered();
             main.Dispose();
             Application.DoEvents();
         }
