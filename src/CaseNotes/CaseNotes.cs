@@ -1951,6 +1951,8 @@ namespace CaseNotes
             this.Thinking = false;
 
             printDocument.DocumentName = DocName;
+            // Mono's preview leaves its own print controller on the document: print to the printer.
+            printDocument.PrintController = new StandardPrintController();
             printDocument.Print();
         }
 

@@ -13,7 +13,7 @@ namespace CaseNotes
 
         public PrintSelector()
         {
-            Text = "Print";
+            Text = "Select What to Print";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;

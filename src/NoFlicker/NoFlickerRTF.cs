@@ -33,34 +33,48 @@ namespace NoFlicker
         // Lays out the box's text from charFrom inside the page margins, one page a call, and
         // advances charFrom. The measuring pass (thinking) only counts the pages in
         // CaseLib.tPages; the printing pass draws the page and "Page n of N" at its foot.
+        // Lines are laid out one at a time: libgdiplus counts too many lines into a rectangle.
         public static bool Print(RichTextBox box, ref int charFrom, PrintPageEventArgs e, bool thinking)
         {
             string text = box.Text;
             Font font = box.Font;
             Rectangle area = e.MarginBounds;
-            int footer = font.Height * 2;
-            RectangleF body = new RectangleF(area.Left, area.Top, area.Width, area.Height - footer);
-            int chars, lines;
+            float lineHeight = font.GetHeight(e.Graphics);
+            int lines = (int)(area.Height / lineHeight) - 2;
+            float top = area.Top;
             if (charFrom == 0)
             {
                 page = 0;
             }
             page++;
 
-            string rest = text.Substring(Math.Min(charFrom, text.Length));
-            e.Graphics.MeasureString(rest, font, body.Size, StringFormat.GenericTypographic, out chars, out lines);
+            for (int n = 0; n < lines && charFrom < text.Length; n++)
+            {
+                int end = text.IndexOf('\n', charFrom);
+                string line = text.Substring(charFrom, (end < 0 ? text.Length : end) - charFrom);
+                int chars, rows;
+                e.Graphics.MeasureString(line, font, new SizeF(area.Width, lineHeight), StringFormat.GenericTypographic, out chars, out rows);
+                // A line wider than the page goes on in the next line, at least one character on.
+                line = line.Substring(0, line.Length == 0 ? 0 : Math.Max(1, Math.Min(chars, line.Length)));
+                if (!thinking)
+                {
+                    e.Graphics.DrawString(line, font, Brushes.Black, area.Left, top + n * lineHeight, StringFormat.GenericTypographic);
+                }
+                charFrom += line.Length;
+                if (charFrom == end)
+                {
+                    charFrom++;
+                }
+            }
+
             if (thinking)
             {
                 CaseLib.tPages++;
             }
             else
             {
-                e.Graphics.DrawString(rest.Substring(0, chars), font, Brushes.Black, body, StringFormat.GenericTypographic);
-                string foot = "Page " + page + " of " + CaseLib.tPages;
-                e.Graphics.DrawString(foot, font, Brushes.Black, area.Left, area.Bottom - font.Height);
+                e.Graphics.DrawString("Page " + page + " of " + CaseLib.tPages, font, Brushes.Black, area.Left, area.Bottom - lineHeight);
             }
-            // A page that holds no character at all still moves on, so a job always ends.
-            charFrom += Math.Max(chars, 1);
             return charFrom < text.Length;
         }
     }
