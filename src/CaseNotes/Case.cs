@@ -12,6 +12,8 @@ namespace CaseNotes
     public class Case : Form
     {
         private static readonly string[] Statuses = { "Initiated", "In Progress", "Pending", "Complete" };
+        // The CaseMetaData cells stored as strings after CaseTabTitle, in the file's order.
+        private static readonly int[][] MetaCells = new int[][] { new[] { 13, 1 }, new[] { 14, 0 }, new[] { 15, 0 }, new[] { 15, 1 }, new[] { 16, 0 }, new[] { 16, 1 }, new[] { 0, 0 } };
         private readonly string mode;
         private TextBox TitleBox = new TextBox();
         private TextBox[] LabelBoxes = new TextBox[10];
@@ -232,7 +234,7 @@ namespace CaseNotes
             BinaryWriter bw = new BinaryWriter(plain);
             bw.Write(prefix);
             bw.Write(CaseLib.CaseTabTitle);
-            foreach (int[] cell in new int[][] { new[] { 13, 1 }, new[] { 14, 0 }, new[] { 15, 0 }, new[] { 15, 1 }, new[] { 16, 0 }, new[] { 16, 1 }, new[] { 0, 0 } })
+            foreach (int[] cell in MetaCells)
             {
                 bw.Write(CaseLib.CaseMetaData[cell[0], cell[1]]);
             }
@@ -374,7 +376,7 @@ namespace CaseNotes
             CaseLib.CaseMetaData[11, 0] = CaseLib.ConvertDate(br.ReadInt64());
             CaseLib.CaseMetaData[11, 1] = CaseLib.ConvertDate(br.ReadInt64());
             CaseLib.CaseTabTitle = br.ReadString();
-            foreach (int[] cell in new int[][] { new[] { 13, 1 }, new[] { 14, 0 }, new[] { 15, 0 }, new[] { 15, 1 }, new[] { 16, 0 }, new[] { 16, 1 }, new[] { 0, 0 } })
+            foreach (int[] cell in MetaCells)
             {
                 CaseLib.CaseMetaData[cell[0], cell[1]] = br.ReadString();
             }
