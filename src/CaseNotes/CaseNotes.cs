@@ -1937,7 +1937,7 @@ namespace CaseNotes
             PrintPreviewDialog printPreviewDialog1 = new PrintPreviewDialog();
             printPreviewDialog1.AutoScrollMargin = new Size(0, 0);
             printPreviewDialog1.AutoScrollMinSize = new Size(0, 0);
-            this.printDocument.DefaultPageSettings = new PageSettings();
+            this.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
             printPreviewDialog1.Document = this.printDocument;
             printPreviewDialog1.Visible = false;
             printPreviewDialog1.Opacity = 0;
@@ -1970,7 +1970,7 @@ namespace CaseNotes
             PrintPreviewDialog printPreviewDialog1 = new PrintPreviewDialog();
             printPreviewDialog1.AutoScrollMargin = new Size(0, 0);
             printPreviewDialog1.AutoScrollMinSize = new Size(0, 0);
-            this.printDocument.DefaultPageSettings = new PageSettings();
+            this.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
             printPreviewDialog1.Document = this.printDocument;
             printPreviewDialog1.Visible = false;
             printPreviewDialog1.Opacity = 0;
@@ -1979,12 +1979,15 @@ namespace CaseNotes
             printPreviewDialog1.Close();
 
             this.Thinking = false;
+            // Mono's hidden preview leaves its own print controller on the document, where the next
+            // preview would draw its pages out of sight: hand the next preview a plain one.
+            printDocument.PrintController = new StandardPrintController();
 
             Point ptLocation = new Point(0, 0);
             printPreviewDialog1 = new PrintPreviewDialog();
             printPreviewDialog1.AutoScrollMargin = new Size(0, 0);
             printPreviewDialog1.AutoScrollMinSize = new Size(0, 0);
-            this.printDocument.DefaultPageSettings = new PageSettings();
+            this.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
             printPreviewDialog1.Document = this.printDocument;
             printPreviewDialog1.Visible = false;
             // The visible preview fills the primary screen, anchored at its top-left corner.

@@ -42,6 +42,14 @@ namespace NoFlicker
             float lineHeight = font.GetHeight(e.Graphics);
             int lines = (int)(area.Height / lineHeight) - 2;
             float top = area.Top;
+            // On a printer page (not a 96 dpi preview image) libgdiplus draws text in points and leaves
+            // out the scale from the page's hundredths of an inch that it gives all other drawing.
+            // Its pages share one Graphics, so the scale is set anew on each.
+            if (!thinking && Type.GetType("Mono.Runtime") != null && e.Graphics.DpiX != 96)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             if (charFrom == 0)
             {
                 page = 0;
