@@ -304,17 +304,8 @@ namespace CaseNotes
             pass.Name = "PasswordBox";
             pass.UseSystemPasswordChar = true;
             pass.SetBounds(10, 32, 280, 23);
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.DialogResult = DialogResult.OK;
-            ok.SetBounds(130, 62, 75, 23);
-            Button cancel = new Button();
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
-            cancel.SetBounds(215, 62, 75, 23);
-            prompt.Controls.AddRange(new Control[] { label, pass, ok, cancel });
-            prompt.AcceptButton = ok;
-            prompt.CancelButton = cancel;
+            prompt.Controls.AddRange(new Control[] { label, pass });
+            Dialogs.AddOkCancel(prompt, 130, 62, null);
             return prompt.ShowDialog() == DialogResult.OK ? pass.Text : null;
         }
 

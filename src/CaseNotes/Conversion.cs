@@ -21,18 +21,8 @@ namespace CaseNotes
             info.SetBounds(10, 10, 340, 55);
             info.Text = "This case file is in the format of CaseNotes 2.0 to 2.7.\n" +
                 "It will be brought to the current format.";
-            Button ok = new Button();
-            ok.Name = "OKButton";
-            ok.Text = "OK";
-            ok.SetBounds(190, 75, 75, 23);
-            ok.Click += new EventHandler(OK_Click);
-            Button cancel = new Button();
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
-            cancel.SetBounds(275, 75, 75, 23);
-            Controls.AddRange(new Control[] { info, ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
+            Controls.Add(info);
+            Dialogs.AddOkCancel(this, 190, 75, new EventHandler(OK_Click));
         }
 
         private void OK_Click(object sender, EventArgs e)

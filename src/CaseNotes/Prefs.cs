@@ -37,19 +37,8 @@ namespace CaseNotes
             MakeBackupBox.Name = "MakeBackupBox";
             MakeBackupBox.Text = "Make backups when saving";
             MakeBackupBox.SetBounds(105, 155, 200, 20);
-
-            Button ok = new Button();
-            ok.Name = "OKButton";
-            ok.Text = "OK";
-            ok.SetBounds(250, 180, 75, 23);
-            ok.Click += new EventHandler(OK_Click);
-            Button cancel = new Button();
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
-            cancel.SetBounds(335, 180, 75, 23);
-            Controls.AddRange(new Control[] { browse, MakeBackupBox, ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
+            Controls.AddRange(new Control[] { browse, MakeBackupBox });
+            Dialogs.AddOkCancel(this, 250, 180, new EventHandler(OK_Click));
 
             foreach (FontFamily family in FontFamily.Families)
             {

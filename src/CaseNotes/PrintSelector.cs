@@ -33,18 +33,7 @@ namespace CaseNotes
             }
             parts[0].Checked = true;
             int top = 15 + parts.Length * 25;
-            Button ok = new Button();
-            ok.Name = "OKButton";
-            ok.Text = "OK";
-            ok.SetBounds(110, top, 75, 23);
-            ok.Click += new EventHandler(OK_Click);
-            Button cancel = new Button();
-            cancel.Text = "Cancel";
-            cancel.DialogResult = DialogResult.Cancel;
-            cancel.SetBounds(195, top, 75, 23);
-            Controls.AddRange(new Control[] { ok, cancel });
-            AcceptButton = ok;
-            CancelButton = cancel;
+            Dialogs.AddOkCancel(this, 110, top, new EventHandler(OK_Click));
             ClientSize = new Size(280, top + 33);
         }
 
