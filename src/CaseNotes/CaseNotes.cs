@@ -1937,10 +1937,22 @@ namespace CaseNotes
             PrintPreviewDialog printPreviewDialog1 = new PrintPreviewDialog();
             printPreviewDialog1.AutoScrollMargin = new Size(0, 0);
             printPreviewDialog1.AutoScrollMinSize = new Size(0, 0);
-            this.printDocument.DefaultPageSettings = this.pageSetupDialog.PageSettings;
+            PageSettings page = this.pageSetupDialog.PageSettings;
+            if (page.Landscape && Type.GetType("Mono.Runtime") != null)
+            {
+                // Mono asks the printer for the portrait paper turned, which clips the page at its
+                // portrait width: hand it the paper with its sides swapped instead.
+                page = (PageSettings)page.Clone();
+                page.PaperSize = new PaperSize(page.PaperSize.PaperName, page.PaperSize.Height, page.PaperSize.Width);
+                page.Landscape = false;
+            }
+            this.printDocument.DefaultPageSettings = page;
             printPreviewDialog1.Document = this.printDocument;
             printPreviewDialog1.Visible = false;
             printPreviewDialog1.Opacity = 0;
+            // Mono's preview keeps the print controller that Mono's print dialog put on the document,
+            // and would count the pages on the printer: take it off, so the preview puts in its own.
+            printDocument.PrintController = new StandardPrintController();
             // The preview is shown invisible and fully transparent, then closed after DoEvents.
             // This drives one pagination pass with Thinking set, and the user never sees a window.
             printPreviewDialog1.Show();

@@ -33,23 +33,34 @@ namespace CaseNotes.Tests
         }
 
         // The printer's stand-in is CUPS with the cups-pdf printer "PDF", the default printer.
+        // Each ticked part is one print job, and so one PDF.
         [Fact]
-        public void CaseViewPrintsToThePdfPrinter()
+        public void TickedPartsPrintToThePdfPrinter()
         {
             DateTime before = DateTime.Now;
-            CaseNotes main = LongCase();
-            Ui.When("Select What to Print", f => Ui.Click(f, "OKButton"));
-            Ui.When("Print", f => f.DialogResult = DialogResult.OK);
+            CaseNotes main = LongCase(1);
+            RichTextBox tab = Ui.Find<RichTextBox>(main, "RTF0");
+            tab.SelectedText = "Witness list";
+            Ui.When("Select What to Print", f =>
+            {
+                Ui.Find<CheckBox>(f, "Print1").Checked = true;
+                Ui.Find<CheckBox>(f, "PrintA").Checked = true;
+                Ui.Click(f, "OKButton");
+            });
+            Ui.When("Print", f => f.AcceptButton.PerformClick());
             Ui.Item(main, "printToolStripMenuItem").PerformClick();
             Ui.AllAnswered();
             Assert.Contains("Case data sent to printer:\nPDF", Ui.Find<RichTextBox>(main, "AuditRTF").Text);
             Ui.Exit(main);
 
-            string printed = Pdf(before, "pdftotext", "-");
-            Assert.Contains("Ledger line 1\n", printed);
-            Assert.Contains("Ledger line 120", printed);
+            string[] printed = Pdfs(before, 3).Select(p => Run("pdftotext", p, "-")).ToArray();
+            Assert.Equal(3, printed.Length);
+            Assert.Contains("Ledger line 1\n", printed[0]);
+            Assert.Contains("Ledger line 120", printed[0]);
+            Assert.Contains("Witness list", printed[1]);
+            Assert.Contains("Case file created.", printed[2]);
             // pdftotext ends each page with a form feed; each page shows its number at its foot.
-            string[] pages = printed.Split('\f');
+            string[] pages = printed[0].Split('\f');
             Assert.True(pages.Length > 2);
             for (int n = 1; n < pages.Length; n++)
             {
@@ -60,7 +71,7 @@ namespace CaseNotes.Tests
         [Fact]
         public void PreviewShowsTheCasePages()
         {
-            CaseNotes main = LongCase();
+            CaseNotes main = LongCase(0);
             int shown = -1;
             Timer timer = new Timer();
             timer.Interval = 100;
@@ -89,7 +100,8 @@ namespace CaseNotes.Tests
         public void PageSetupChoiceIsPrinted()
         {
             DateTime before = DateTime.Now;
-            CaseNotes main = LongCase();
+            CaseNotes main = LongCase(0);
+            Ui.AddNote(main, Wide);
             Ui.When("Page Setup", f =>
             {
                 Ui.Find<RadioButton>(f, "radio_landscape").Checked = true;
@@ -97,36 +109,47 @@ namespace CaseNotes.Tests
             });
             Ui.Item(main, "SetupToolStripMenuItem").PerformClick();
             Ui.When("Select What to Print", f => Ui.Click(f, "OKButton"));
-            Ui.When("Print", f => f.DialogResult = DialogResult.OK);
+            Ui.When("Print", f => f.AcceptButton.PerformClick());
             Ui.Item(main, "printToolStripMenuItem").PerformClick();
             Ui.AllAnswered();
             Ui.Exit(main);
 
-            Match size = Regex.Match(Pdf(before, "pdfinfo", ""), @"Page size:\s+([\d.]+) x ([\d.]+)");
+            string pdf = Pdfs(before, 1).Single();
+            Match size = Regex.Match(Run("pdfinfo", pdf, ""), @"Page size:\s+([\d.]+) x ([\d.]+)");
             Assert.True(double.Parse(size.Groups[1].Value) > double.Parse(size.Groups[2].Value));
+            // A line wider than a portrait page, narrower than a landscape one, is printed whole.
+            Assert.Contains(Wide, Run("pdftotext", pdf, "-"));
         }
 
-        static CaseNotes LongCase()
+        const string Wide = "Ledger summary: the ledger lists one hundred and twenty lines, all of them checked one by one against the bank's own monthly statements";
+
+        static CaseNotes LongCase(int tabs)
         {
             string dir = Ui.NewFolder();
             CaseNotes main = Ui.Start();
-            Ui.NewCase(main, Path.Combine(dir, "Case42.Notes"), 0, false, "");
+            Ui.NewCase(main, Path.Combine(dir, "Case42.Notes"), tabs, false, "");
             Ui.AddNote(main, string.Join("\n", Enumerable.Range(1, 120).Select(i => "Ledger line " + i)));
             return main;
         }
 
-        // What tool says of the first PDF that the PDF printer wrote after the given time.
-        static string Pdf(DateTime after, string tool, string args)
+        // The PDFs that the PDF printer wrote after the given time, oldest first, once it has
+        // written at least count of them and then no more for two seconds.
+        static string[] Pdfs(DateTime after, int count)
         {
-            string pdfs = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            string pdf = null;
-            for (int i = 0; i < 60 && pdf == null; i++)
+            string dir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            string[] pdfs = new string[0];
+            for (int i = 0, quiet = 0; i < 60 && (pdfs.Length < count || quiet < 4); i++)
             {
                 Thread.Sleep(500);
-                pdf = Directory.Exists(pdfs) ? Directory.GetFiles(pdfs, "*.pdf").FirstOrDefault(p => File.GetLastWriteTime(p) >= after) : null;
+                string[] now = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf").Where(p => File.GetLastWriteTime(p) >= after).OrderBy(File.GetLastWriteTime).ToArray() : new string[0];
+                quiet = now.Length == pdfs.Length ? quiet + 1 : 0;
+                pdfs = now;
             }
-            Assert.NotNull(pdf);
-            Thread.Sleep(1000);
+            return pdfs;
+        }
+
+        static string Run(string tool, string pdf, string args)
+        {
             Process run = Process.Start(new ProcessStartInfo(tool, "\"" + pdf + "\" " + args) { RedirectStandardOutput = true, UseShellExecute = false });
             string output = run.StandardOutput.ReadToEnd();
             run.WaitForExit();
