@@ -844,6 +844,7 @@ namespace CaseNotes
             this.caseTextBox.Dock = System.Windows.Forms.DockStyle.Fill;
             this.caseTextBox.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.caseTextBox.Location = new System.Drawing.Point(0, 0);
+            this.caseTextBox.HideSelection = false;
             this.caseTextBox.Name = "caseTextBox";
             this.caseTextBox.ReadOnly = true;
             this.caseTextBox.Size = new System.Drawing.Size(886, 474);

@@ -278,6 +278,8 @@ namespace CaseNotes
                 if (CaseLib.IniExists && newf.ShowDialog() == DialogResult.OK & CaseLib.RetVal != "fail")
                 {
                     this.WriteMeta2RTBox();
+                    // The header is left selected for its tab stops; the case view shows its selection.
+                    this.caseTextBox.Select(0, 0);
                     this.WriteExistAudit2RTBox();
                     this.EnableControls();
 
@@ -577,6 +579,9 @@ namespace CaseNotes
 
         private void WriteMeta2RTBox()
         {
+            // Shown before the text is formatted: under Mono, a hidden box drops the formatting.
+            this.tabControl.Visible = true;
+            this.caseTextBox.Visible = true;
             // Right after a Clear, SelectionLength is 0, so this moves the caret to the start of
             // the empty box.
             this.caseTextBox.SelectionStart = this.caseTextBox.SelectionLength;
@@ -651,8 +656,6 @@ namespace CaseNotes
                 // Create case name tab from notes type and additional metadata
                 CreateTabs();
             }
-            this.tabControl.Visible = true;
-            this.caseTextBox.Visible = true;
             this.caseTextBox.Enabled = true;
         }
 
@@ -2093,9 +2096,9 @@ namespace CaseNotes
             // This function is called when the selected text is changed in any textbox
             TabPage theTabPage = this.tabControl.TabPages[this.tabControl.SelectedIndex];
             RichTextBox activeRTBox = (RichTextBox)theTabPage.Controls[0];
-            Font SelFont = activeRTBox.SelectionFont;
             try
             {
+                Font SelFont = activeRTBox.SelectionFont;
                 this.FontButton.SelectedItem = SelFont.Name;
                 this.SizeButton.SelectedItem = SelFont.Size.ToString();
                 this.toolBarBold.Checked = SelFont.Bold;

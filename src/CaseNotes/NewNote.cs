@@ -63,7 +63,7 @@ namespace CaseNotes
             }
             else
             {
-                CaseLib.NewNoteData = header + NoteBox.Text.Replace("\r\n", "\n");
+                CaseLib.NewNoteData = header + NoteBox.Text.Replace("\r\n", "\n") + "\n";
             }
             DialogResult = DialogResult.OK;
         }

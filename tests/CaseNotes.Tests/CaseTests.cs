@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -19,7 +20,10 @@ namespace CaseNotes.Tests
 
             Assert.EndsWith("Case42.Notes", main.Text);
             Assert.Equal(4, Ui.Tabs(main).TabCount);
-            Assert.Contains("CN-42", Ui.Find<RichTextBox>(main, "caseTextBox").Text);
+            RichTextBox view = Ui.Find<RichTextBox>(main, "caseTextBox");
+            Assert.Contains("CN-42", view.Text);
+            view.Select(0, 1);
+            Assert.Equal(FontStyle.Bold | FontStyle.Underline, view.SelectionFont.Style);
             Assert.StartsWith("cnote", File.ReadAllText(Path.Combine(dir, "Case42.Notes")));
             Assert.Contains("Case file created.", Ui.Find<RichTextBox>(main, "AuditRTF").Text);
             Ui.Exit(main);

@@ -14,12 +14,16 @@ namespace CaseNotes.Tests
             string dir = Ui.NewFolder();
             CaseNotes main = Ui.Start();
             Ui.NewCase(main, Path.Combine(dir, "Case42.Notes"), 0, false, "");
+            Ui.AddNote(main, "Photographed the garden path.");
             Ui.AddNote(main, "Saw the broken window.");
 
-            Assert.Equal("1", CaseLib.CaseMetaData[12, 0]);
+            Assert.Equal("2", CaseLib.CaseMetaData[12, 0]);
             Assert.EndsWith("*", Ui.Tabs(main).TabPages[0].Text);
-            Assert.Contains("Saw the broken window.", Ui.Find<RichTextBox>(main, "caseTextBox").Text);
-            Assert.Contains("New contemporaneous case note entered.\nHash value: " + CaseLib.GetMd5(CaseLib.ExistNoteData[0]),
+            string view = Ui.Find<RichTextBox>(main, "caseTextBox").Text;
+            Assert.Contains("Saw the broken window.", view);
+            // Each note begins with its separator on a line of its own.
+            Assert.Equal(2, view.Split('\n').Count(line => line == "___________________"));
+            Assert.Contains("New contemporaneous case note entered.\nHash value: " + CaseLib.GetMd5(CaseLib.ExistNoteData[1]),
                 Ui.Find<RichTextBox>(main, "AuditRTF").Text);
             Ui.Exit(main);
         }
@@ -45,6 +49,7 @@ namespace CaseNotes.Tests
             Ui.Exit(main);
         }
 
+        // The user tab's text is kept through a save, a close and a reopen in the same run.
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -53,12 +58,12 @@ namespace CaseNotes.Tests
             string dir = Ui.NewFolder();
             string file = Path.Combine(dir, "Case42.Notes");
             CaseNotes main = Ui.Start();
-            Ui.NewCase(main, file, 1, rich, "");
-            Ui.Tabs(main).SelectedIndex = 1;
-            RichTextBox tab = Ui.Find<RichTextBox>(main, "RTF0");
+            Ui.NewCase(main, file, 2, rich, "");
+            Ui.Tabs(main).SelectedIndex = 2;
+            RichTextBox tab = Ui.Find<RichTextBox>(main, "RTF1");
             tab.Select(tab.TextLength, 0);
             tab.SelectedText = "Witness list";
-            Assert.EndsWith("*", Ui.Tabs(main).TabPages[1].Text);
+            Assert.EndsWith("*", Ui.Tabs(main).TabPages[2].Text);
             if (rich)
             {
                 tab.Select(tab.Text.IndexOf("Witness"), 7);
@@ -66,12 +71,17 @@ namespace CaseNotes.Tests
                 Assert.True(tab.SelectionFont.Bold);
             }
             Ui.Item(main, "saveToolStripMenuItem").PerformClick();
-            Assert.DoesNotContain("*", Ui.Tabs(main).TabPages[1].Text);
+            Assert.DoesNotContain("*", Ui.Tabs(main).TabPages[2].Text);
+            Ui.Item(main, "CloseMenuItem").PerformClick();
+
+            Ui.RecentFiles(main)[0].PerformClick();
+            Assert.Contains("Witness list", Ui.Find<RichTextBox>(main, "RTF1").Text);
+            Ui.Item(main, "saveToolStripMenuItem").PerformClick();
             Ui.Exit(main);
 
             main = Ui.Start(file);
-            Assert.Contains("Witness list", Ui.Find<RichTextBox>(main, "RTF0").Text);
-            Assert.Equal(rich, CaseLib.ExistTab1Data.Contains("\\b"));
+            Assert.Contains("Witness list", Ui.Find<RichTextBox>(main, "RTF1").Text);
+            Assert.Equal(rich, CaseLib.ExistTab2Data.Contains("\\b"));
             Ui.Exit(main);
         }
 

@@ -25,12 +25,6 @@ namespace CaseNotes.Tests
             Ui.Exit(main);
         }
 
-        static ToolStripItem[] RecentFiles(CaseNotes main)
-        {
-            return ((ToolStripMenuItem)Ui.Item(main, "fileToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>()
-                .Where(i => i.Text.StartsWith("&") && char.IsDigit(i.Text[1])).ToArray();
-        }
-
         [Fact]
         public void RecentFilesAreKeptOpenedAndCleared()
         {
@@ -42,16 +36,16 @@ namespace CaseNotes.Tests
             Ui.Exit(main);
 
             main = Ui.Start();
-            ToolStripItem[] recent = RecentFiles(main);
+            ToolStripItem[] recent = Ui.RecentFiles(main);
             Assert.Equal("&1 " + file, recent.Single().Text);
             recent[0].PerformClick();
             Assert.Equal(file, CaseLib.CaseFile + ".Notes");
             Assert.Equal("Your Case File has verified correctly.", Ui.Status(main));
             Ui.Item(main, "ClearMRUListMenu").PerformClick();
-            Assert.Empty(RecentFiles(main));
+            Assert.Empty(Ui.RecentFiles(main));
             Ui.Exit(main);
             main = Ui.Start();
-            Assert.Empty(RecentFiles(main));
+            Assert.Empty(Ui.RecentFiles(main));
             Ui.Exit(main);
         }
 

@@ -92,6 +92,13 @@ namespace CaseNotes.Tests
             throw new ArgumentException(name);
         }
 
+        // File > Recent Files, newest first.
+        public static ToolStripItem[] RecentFiles(Form main)
+        {
+            return ((ToolStripMenuItem)Item(main, "fileToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>()
+                .Where(i => i.Text.StartsWith("&") && char.IsDigit(i.Text[1])).ToArray();
+        }
+
         public static string Status(Form main)
         {
             return Find<StatusStrip>(main, "CaseStatusStrip").Items[0].Text;
