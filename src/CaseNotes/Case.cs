@@ -165,6 +165,10 @@ namespace CaseNotes
             {
                 refusal = "Choose the name and place of the case file.";
             }
+            else if (mode == "New" && !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(FileBox.Text.Trim()))))
+            {
+                refusal = "The folder of the case file does not exist.";
+            }
             if (refusal != null)
             {
                 MessageBox.Show(refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

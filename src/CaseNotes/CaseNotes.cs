@@ -361,6 +361,12 @@ namespace CaseNotes
                         // Only an OK from the conversion dialog marks the data as "NT".
                         CaseLib.DataVersion = "NT";
                     }
+                    else
+                    {
+                        // Cancel leaves the old-format file as it is, and no case open.
+                        CloseMenuItem_Click(this, EventArgs.Empty);
+                        return;
+                    }
                 }
 
                 // Create or open the associated plain-text audit file for logging file changes
@@ -489,6 +495,12 @@ namespace CaseNotes
                     {
                         // Here, only an OK from the conversion dialog marks the data as "NT".
                         CaseLib.DataVersion = "NT";
+                    }
+                    else
+                    {
+                        // Cancel leaves the old-format file as it is, and no case open.
+                        CloseMenuItem_Click(this, EventArgs.Empty);
+                        return;
                     }
                 }
 

@@ -140,7 +140,7 @@ namespace CaseNotes.Tests
         }
 
         [Fact]
-        public void EmptyCaseNameAndDifferingPasswordsAreRefused()
+        public void EmptyCaseNameDifferingPasswordsAndMissingFolderAreRefused()
         {
             string dir = Ui.NewFolder();
             CaseNotes main = Ui.Start();
@@ -152,15 +152,20 @@ namespace CaseNotes.Tests
                 Ui.Set(f, "PassBox", "one");
                 Ui.Set(f, "Pass2Box", "two");
                 Ui.Click(f, "OKButton");
+                Ui.Set(f, "Pass2Box", "one");
+                Ui.Set(f, "FileBox", Path.Combine(dir, "no-such-folder", "Refused.Notes"));
+                Ui.Click(f, "OKButton");
                 Assert.True(f.Visible);
                 Ui.Click(f, "CancelButton");
             });
+            Ui.Reply("Create a New Case", DialogResult.OK);
             Ui.Reply("Create a New Case", DialogResult.OK);
             Ui.Reply("Create a New Case", DialogResult.OK);
             Ui.Item(main, "newToolStripMenuItem").PerformClick();
             Ui.AllAnswered();
             Assert.Contains("case name or number", Ui.Messages[0]);
             Assert.Contains("passwords differ", Ui.Messages[1]);
+            Assert.Contains("folder", Ui.Messages[2]);
             Assert.Equal("fail", CaseLib.RetVal);
             Assert.Empty(Directory.GetFiles(dir, "Refused.*"));
             Assert.False(Ui.Tabs(main).Visible);

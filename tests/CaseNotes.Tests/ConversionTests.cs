@@ -60,5 +60,28 @@ namespace CaseNotes.Tests
             Assert.Contains("Ledger sent to the lab.", Ui.Find<RichTextBox>(main, "caseTextBox").Text);
             Ui.Exit(main);
         }
+
+        [Fact]
+        public void CancelledConversionLeavesTheFileAndOpensNothing()
+        {
+            string dir = Ui.NewFolder();
+            string file = Path.Combine(dir, "Old.Notes");
+            WriteOldCase(file);
+            byte[] old = File.ReadAllBytes(file);
+            Ui.When("Case File Conversion", f => f.CancelButton.PerformClick());
+            CaseNotes main = Ui.Start(file);
+            Ui.AllAnswered();
+            Assert.Null(CaseLib.CaseFile);
+            Assert.False(File.Exists(Path.Combine(dir, "Old.Plain")));
+            Assert.False(Ui.Tabs(main).Visible);
+            Assert.Equal("", Ui.Status(main));
+            Ui.Exit(main);
+            Assert.Equal(old, File.ReadAllBytes(file));
+
+            Ui.When("Case File Conversion", f => f.CancelButton.PerformClick());
+            main = Ui.Start(file);
+            Ui.AllAnswered();
+            Ui.Exit(main);
+        }
     }
 }
