@@ -278,7 +278,8 @@ namespace CaseNotes
                 if (CaseLib.IniExists && newf.ShowDialog() == DialogResult.OK & CaseLib.RetVal != "fail")
                 {
                     this.WriteMeta2RTBox();
-                    // The header is left selected for its tab stops; the case view shows its selection.
+                    // WriteMeta2RTBox leaves the header selected for its tab stops; the case view shows
+                    // its selection, so the caret goes back to the start.
                     this.caseTextBox.Select(0, 0);
                     this.WriteExistAudit2RTBox();
                     this.EnableControls();
