@@ -8,11 +8,7 @@ namespace CaseNotes
     {
         public AboutBox()
         {
-            Text = "About CaseNotes";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            Dialogs.Frame(this, "About CaseNotes", FormStartPosition.CenterParent);
             ClientSize = new Size(300, 110);
             Label about = new Label();
             about.Name = "AboutText";

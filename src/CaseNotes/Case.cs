@@ -35,11 +35,7 @@ namespace CaseNotes
                 return;
             }
 
-            Text = mode == "New" ? "Create a New Case" : "Edit Case Metadata";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            Dialogs.Frame(this, mode == "New" ? "Create a New Case" : "Edit Case Metadata", FormStartPosition.CenterParent);
             ClientSize = new Size(560, 530);
 
             AddLabel("Case heading", 10, 13);

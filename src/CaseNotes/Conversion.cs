@@ -11,11 +11,7 @@ namespace CaseNotes
     {
         public Conversion()
         {
-            Text = "Case File Conversion";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            Dialogs.Frame(this, "Case File Conversion", FormStartPosition.CenterParent);
             ClientSize = new Size(360, 110);
             Label info = new Label();
             info.SetBounds(10, 10, 340, 55);

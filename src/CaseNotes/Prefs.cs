@@ -18,11 +18,7 @@ namespace CaseNotes
 
         public Prefs()
         {
-            Text = "CaseNotes Preferences";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            Dialogs.Frame(this, "CaseNotes Preferences", FormStartPosition.CenterScreen);
             ClientSize = new Size(420, 210);
 
             AddRow("Case folder", DefPathBox, "DefPathBox", 10, 230);

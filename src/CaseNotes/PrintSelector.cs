@@ -13,11 +13,7 @@ namespace CaseNotes
 
         public PrintSelector()
         {
-            Text = "Select What to Print";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            Dialogs.Frame(this, "Select What to Print", FormStartPosition.CenterParent);
             int tabs = Convert.ToInt16(CaseLib.CaseMetaData[14, 0]);
             string[] titles = { CaseLib.CaseMetaData[15, 0], CaseLib.CaseMetaData[15, 1], CaseLib.CaseMetaData[16, 0], CaseLib.CaseMetaData[16, 1] };
             parts = new CheckBox[tabs + 2];
