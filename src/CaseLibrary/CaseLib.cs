@@ -343,12 +343,12 @@ namespace CaseLibrary
             CaseFile = null;
             FilePass = null;
             RetVal = null;
-            ExistNoteData.Initialize();
+            Array.Clear(ExistNoteData, 0, ExistNoteData.Length);
             ExistTab1Data = null;
             ExistTab2Data = null;
             ExistTab3Data = null;
             ExistTab4Data = null;
-            ExistAuditData.Initialize();
+            Array.Clear(ExistAuditData, 0, ExistAuditData.Length);
             AuditNum = 0;
             NewNoteData = null;
 
@@ -451,10 +451,10 @@ namespace CaseLibrary
             {
                 try
                 {
+                    FileStream fin = new FileStream(CaseFile + ".Plain", FileMode.Open);
                     FileStream fout = new FileStream(CaseFile + ".Plain2", FileMode.Create);				// Avoid overwriting main case file.
                     BinaryWriter writeCase = new BinaryWriter(fout);
                     File.SetAttributes(CaseFile + ".Plain2", FileAttributes.Hidden);
-                    FileStream fin = new FileStream(CaseFile + ".Plain", FileMode.Open);
                     BinaryReader readCase = new BinaryReader(fin);
                     int md5_start = Convert.ToInt16(CaseMetaData[13, 0]);
                     byte[] write1 = new byte[md5_start];
@@ -693,6 +693,7 @@ namespace CaseLibrary
                 catch (FileNotFoundException)
                 {
                     MessageBox.Show(CaseFile + " Temporary file was not found!", "Save Case File Warning");
+                    return;
                 }
 
                 CaseFileDirty = false;
@@ -719,8 +720,9 @@ namespace CaseLibrary
                     bFiles = bPath.GetFiles("*.*");
                     if (bFiles != null)
                     {
-                        FileStream fin;
+                        Stream fin;
                         BinaryReader cRead;
+                        byte[] bData;
                         string m_ID;
                         byte[] md_check;
                         string g_hash;
@@ -728,7 +730,20 @@ namespace CaseLibrary
                         string md5hash;
                         foreach (FileInfo FI in bFiles)
                         {
-                            fin = new FileStream(FI.FullName, FileMode.Open, FileAccess.Read);
+                            bData = File.ReadAllBytes(FI.FullName);
+                            if (FilePass != null)
+                            {
+                                // Backups of a password-protected case are copies of its encrypted file.
+                                try
+                                {
+                                    bData = Decrypt(bData, FilePass);
+                                }
+                                catch (CryptographicException)
+                                {
+                                    // Checked as it is below, so reported corrupt.
+                                }
+                            }
+                            fin = new MemoryStream(bData);
                             cRead = new BinaryReader(fin);
                             m_ID = "";
                             md_check = new byte[cRead.BaseStream.Length - 33];		// Read to the end of the file -- 33 bytes
@@ -827,9 +842,8 @@ namespace CaseLibrary
                 MM = "";
             }
             // Now find out what the system thinks the date and time separators are.
-            string StupidCS = Convert.ToString(System.DateTime.Now);
-            string UseDateSep = StupidCS.Substring(2, 1);
-            string UseTimeSep = StupidCS.Substring(13, 1);
+            string UseDateSep = CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator;
+            string UseTimeSep = CultureInfo.CurrentCulture.DateTimeFormat.TimeSeparator;
             // Insert date and time separators as appropriate.
             Date = Date.Insert(2, UseDateSep);
             Date = Date.Insert(5, UseDateSep);

@@ -85,12 +85,15 @@ namespace CaseNotes.Tests
             Ui.Exit(main);
         }
 
-        [Fact]
-        public void SaveRotatesBackupsAndValidationFindsTheDamagedOne()
+        // A password-protected case's backups are copies of its encrypted file.
+        [Theory]
+        [InlineData("")]
+        [InlineData("s3cret")]
+        public void SaveRotatesBackupsAndValidationFindsTheDamagedOne(string pass)
         {
             string dir = Ui.NewFolder();
             CaseNotes main = Ui.Start();
-            Ui.NewCase(main, Path.Combine(dir, "Case42.Notes"), 0, false, "");
+            Ui.NewCase(main, Path.Combine(dir, "Case42.Notes"), 0, false, pass);
             Ui.AddNote(main, "Saw the broken window.");
             Ui.Item(main, "saveToolStripMenuItem").PerformClick();
             Assert.Equal("CaseNotes Saved.", Ui.Status(main));
