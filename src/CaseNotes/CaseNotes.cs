@@ -691,7 +691,7 @@ namespace CaseNotes
                 if (RTFIndex > 0)
                 {
                     CkfIndex = CaseLib.RTFA.IndexOf(ChkString);
-                    if (CkfIndex == 0)
+                    if (CkfIndex == -1)
                     {
                         // "fonttbl" is 7 characters long, so RTFIndex + 7 places the extra font
                         // entry right after the keyword, at the start of the font table group.
@@ -2159,11 +2159,11 @@ namespace CaseNotes
         {
             TabPage theTabPage = this.tabControl.TabPages[this.tabControl.SelectedIndex];
             NoFlickerRTF activeRTBox = (NoFlickerRTF)theTabPage.Controls[0];
-            // RichTextBox.SelectionFont is null when the selection spans several fonts. The code
-            // after this assigns the selection length again before the font is read.
+            // RichTextBox.SelectionFont is null when the selection spans several fonts. The box's
+            // own font is then given to the whole selection before the font is read.
             if (activeRTBox.SelectionFont == null)
             {
-                activeRTBox.SelectionLength = activeRTBox.SelectionLength;
+                activeRTBox.SelectionFont = activeRTBox.Font;
             }
 
             FontStyle theStyle = FontStyle.Regular;
@@ -2191,7 +2191,7 @@ namespace CaseNotes
             NoFlickerRTF activeRTBox = (NoFlickerRTF)theTabPage.Controls[0];
             if (activeRTBox.SelectionFont == null)
             {
-                activeRTBox.SelectionLength = activeRTBox.SelectionLength;
+                activeRTBox.SelectionFont = activeRTBox.Font;
             }
 
             FontStyle theStyle = FontStyle.Regular;
@@ -2217,7 +2217,7 @@ namespace CaseNotes
             NoFlickerRTF activeRTBox = (NoFlickerRTF)theTabPage.Controls[0];
             if (activeRTBox.SelectionFont == null)
             {
-                activeRTBox.SelectionLength = activeRTBox.SelectionLength;
+                activeRTBox.SelectionFont = activeRTBox.Font;
             }
 
             FontStyle theStyle = FontStyle.Regular;

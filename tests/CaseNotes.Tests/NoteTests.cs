@@ -25,7 +25,8 @@ namespace CaseNotes.Tests
             Assert.Equal(2, view.Split('\n').Count(line => line == "___________________"));
             Assert.Contains("New contemporaneous case note entered.\nHash value: " + CaseLib.GetMd5(CaseLib.ExistNoteData[1]),
                 Ui.Find<RichTextBox>(main, "AuditRTF").Text);
-            Ui.Exit(main);
+            Ui.Exit(main, DialogResult.No);
+            Assert.False(File.Exists(Path.Combine(dir, "Case42.Plain")));
         }
 
         [Fact]
@@ -67,6 +68,10 @@ namespace CaseNotes.Tests
             if (rich)
             {
                 tab.Select(tab.Text.IndexOf("Witness"), 7);
+                Ui.Item(main, "toolBarBold").PerformClick();
+                Assert.True(tab.SelectionFont.Bold);
+                // A selection of two fonts takes one font with the style.
+                tab.Select(tab.Text.IndexOf("Witness"), 12);
                 Ui.Item(main, "toolBarBold").PerformClick();
                 Assert.True(tab.SelectionFont.Bold);
             }

@@ -165,12 +165,12 @@ namespace CaseNotes.Tests
             AllAnswered();
         }
 
-        // File > Exit, saving any unsaved changes.
-        public static void Exit(CaseNotes main)
+        // File > Exit, answering save (Yes, by default) to any unsaved changes.
+        public static void Exit(CaseNotes main, DialogResult save = DialogResult.Yes)
         {
             if (CaseLib.CaseFileDirty | CaseLib.User1Dirty | CaseLib.User2Dirty | CaseLib.User3Dirty | CaseLib.User4Dirty)
             {
-                Reply("Unsaved Changes", DialogResult.Yes);
+                Reply("Unsaved Changes", save);
             }
             Item(main, "exitToolStripMenuItem").PerformClick();
             AllAnswered();
