@@ -285,10 +285,7 @@ namespace CaseLibrary
         // Define what a byte is, for the purpose of reading disk data as a string
         public static string ByteString(byte[] convert)
         {
-            string getstring;
-            ASCIIEncoding asc = new ASCIIEncoding();
-            getstring = asc.GetString(convert);
-            return getstring;
+            return new ASCIIEncoding().GetString(convert);
         }
 
         public static string GetMd5(string str)
@@ -373,7 +370,7 @@ namespace CaseLibrary
             // we are writing the note to.
 
             // Hash the note.
-            string getCode = CaseLibrary.CaseLib.GetMd5(NoteText);
+            string getCode = GetMd5(NoteText);
 
             // Append the note to the plain case file.
             FileStream wbr = new FileStream(CaseLib.CaseFile + ".Plain", FileMode.Append, FileAccess.Write);
@@ -402,7 +399,7 @@ namespace CaseLibrary
             bw = new BinaryWriter(wbr);
 
             counter = br.ReadBytes(7);
-            int notecount = (int)counter[6];
+            int notecount = counter[6];
             notecount++;
             count[0] = (Byte)notecount;
             bw.Seek(6, SeekOrigin.Begin);
@@ -413,7 +410,7 @@ namespace CaseLibrary
             string ModDate = Convert.ToString(DateTime.Now);
             long longModDate = ConvertDate(ModDate);
             bw.Seek(15, SeekOrigin.Begin);
-            bw.Write((long)longModDate);
+            bw.Write(longModDate);
             CaseMetaData[11, 1] = ModDate;
             wbr.Close();
             br.Close();
@@ -423,9 +420,8 @@ namespace CaseLibrary
             wbr = new FileStream(CaseFile + ".Plain", FileMode.Open, FileAccess.Read);
             br = new BinaryReader(wbr);
             int md5start = Convert.ToInt16(CaseMetaData[13, 0]);
-            byte[] ReadMe = new byte[md5start];
-            ReadMe = br.ReadBytes(md5start);
-            string GetHash = CaseLibrary.CaseLib.GetMd5(ReadMe);
+            byte[] ReadMe = br.ReadBytes(md5start);
+            string GetHash = GetMd5(ReadMe);
             wbr.Close();
             br.Close();
 
@@ -444,7 +440,7 @@ namespace CaseLibrary
         public static void SaveChanges(bool quitting)
         {
             // Filler used to overwrite the temporary plain files before deleting them.
-            string lastPages = new string('0', 10000);
+            string filler = new string('0', 10000);
             HourGlass hourGlass = new HourGlass();
             // Copy all Audit and note data to the new case file.
             using (hourGlass)
@@ -457,8 +453,7 @@ namespace CaseLibrary
                     File.SetAttributes(CaseFile + ".Plain2", FileAttributes.Hidden);
                     BinaryReader readCase = new BinaryReader(fin);
                     int md5_start = Convert.ToInt16(CaseMetaData[13, 0]);
-                    byte[] write1 = new byte[md5_start];
-                    write1 = readCase.ReadBytes(md5_start);
+                    byte[] write1 = readCase.ReadBytes(md5_start);
                     writeCase.Write(write1);
                     CaseMetaData[13, 0] = Convert.ToString(writeCase.BaseStream.Length);
                     write1 = readCase.ReadBytes(33);
@@ -467,7 +462,7 @@ namespace CaseLibrary
                     // Loop through all existing Notes and Audit comments.
                     string ID = null;
                     string ss = null;
-                    int ds = 0, s_row = 0;
+                    int firstSlash = 0, secondSlash = 0;
                     try
                     {
                         while ((ID = readCase.ReadString()) != null)
@@ -475,15 +470,15 @@ namespace CaseLibrary
                             if (ID == "N1") // Get raw note data.
                             {
                                 ID = readCase.ReadString();
-                                ds = ID.IndexOf("/");
-                                s_row = ID.IndexOf("/", ds + 1);
-                                if (ID.Length == 32 & ds == -1 & s_row == -1)
+                                firstSlash = ID.IndexOf("/");
+                                secondSlash = ID.IndexOf("/", firstSlash + 1);
+                                if (ID.Length == 32 & firstSlash == -1 & secondSlash == -1)
                                 {
                                     // This was a notes with an MD5 file line. 
                                     ID = readCase.ReadString();
-                                    ds = ID.IndexOf("/");
-                                    s_row = ID.IndexOf("/", ds + 1);
-                                    if (ID.Length == 32 & ds == -1 & s_row == -1)
+                                    firstSlash = ID.IndexOf("/");
+                                    secondSlash = ID.IndexOf("/", firstSlash + 1);
+                                    if (ID.Length == 32 & firstSlash == -1 & secondSlash == -1)
                                     {
                                         // If we have another one, it's a legacy file.
                                         ID = readCase.ReadString();
@@ -566,8 +561,7 @@ namespace CaseLibrary
                     // Create the MD5 string for this file.
                     fout = new FileStream(CaseFile + ".Plain2", FileMode.Open);
                     readCase = new BinaryReader(fout);
-                    byte[] md5array = new byte[readCase.BaseStream.Length];
-                    md5array = readCase.ReadBytes((int)readCase.BaseStream.Length);
+                    byte[] md5array = readCase.ReadBytes((int)readCase.BaseStream.Length);
                     string MD5Hash = GetMd5(md5array);
                     readCase.Close();
                     fout.Close();
@@ -592,7 +586,7 @@ namespace CaseLibrary
                     }
                     else
                     {
-                        File.WriteAllText(CaseFile + ".Notes", lastPages);
+                        File.WriteAllText(CaseFile + ".Notes", filler);
                         File.WriteAllText(CaseFile + ".Notes", "");
                         File.Delete(CaseFile + ".Notes");
                         File.Copy(CaseFile + ".Plain2", CaseFile + ".Notes");
@@ -600,12 +594,12 @@ namespace CaseLibrary
                     }
 
                     File.SetAttributes(CaseFile + ".Plain", FileAttributes.Normal);
-                    File.WriteAllText(CaseFile + ".Plain", lastPages);
+                    File.WriteAllText(CaseFile + ".Plain", filler);
                     File.WriteAllText(CaseFile + ".Plain", "");
                     File.Delete(CaseFile + ".Plain");
 
                     File.SetAttributes(CaseFile + ".Plain2", FileAttributes.Normal);
-                    File.WriteAllText(CaseFile + ".Plain2", lastPages);
+                    File.WriteAllText(CaseFile + ".Plain2", filler);
                     File.WriteAllText(CaseFile + ".Plain2", "");
                     File.Delete(CaseFile + ".Plain2");
                     Application.DoEvents();
@@ -635,7 +629,7 @@ namespace CaseLibrary
                     {
                         // Create a filename for the backup name.
                         string bpath = Path.GetDirectoryName(CaseFile) + "\\Backup";
-                        string slash = Path.GetFileName(CaseFile);
+                        string caseName = Path.GetFileName(CaseFile);
 
                         // Check for the existence of the backup directory.
                         if (!Directory.Exists(bpath))
@@ -644,49 +638,49 @@ namespace CaseLibrary
                         }
 
                         // This implements 10 backups defined by BackUp01-BackUp10.
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp10"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp10"))
                         {
-                            File.Delete(bpath + "\\" + slash + ".BackUp10");
+                            File.Delete(bpath + "\\" + caseName + ".BackUp10");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp09"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp09"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp09", bpath + "\\" + slash + ".BackUp10");
+                            File.Move(bpath + "\\" + caseName + ".BackUp09", bpath + "\\" + caseName + ".BackUp10");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp08"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp08"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp08", bpath + "\\" + slash + ".BackUp09");
+                            File.Move(bpath + "\\" + caseName + ".BackUp08", bpath + "\\" + caseName + ".BackUp09");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp07"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp07"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp07", bpath + "\\" + slash + ".BackUp08");
+                            File.Move(bpath + "\\" + caseName + ".BackUp07", bpath + "\\" + caseName + ".BackUp08");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp06"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp06"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp06", bpath + "\\" + slash + ".BackUp07");
+                            File.Move(bpath + "\\" + caseName + ".BackUp06", bpath + "\\" + caseName + ".BackUp07");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp05"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp05"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp05", bpath + "\\" + slash + ".BackUp06");
+                            File.Move(bpath + "\\" + caseName + ".BackUp05", bpath + "\\" + caseName + ".BackUp06");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp04"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp04"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp04", bpath + "\\" + slash + ".BackUp05");
+                            File.Move(bpath + "\\" + caseName + ".BackUp04", bpath + "\\" + caseName + ".BackUp05");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp03"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp03"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp03", bpath + "\\" + slash + ".BackUp04");
+                            File.Move(bpath + "\\" + caseName + ".BackUp03", bpath + "\\" + caseName + ".BackUp04");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp02"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp02"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp02", bpath + "\\" + slash + ".BackUp03");
+                            File.Move(bpath + "\\" + caseName + ".BackUp02", bpath + "\\" + caseName + ".BackUp03");
                         }
-                        if (File.Exists(bpath + "\\" + slash + ".BackUp01"))
+                        if (File.Exists(bpath + "\\" + caseName + ".BackUp01"))
                         {
-                            File.Move(bpath + "\\" + slash + ".BackUp01", bpath + "\\" + slash + ".BackUp02");
+                            File.Move(bpath + "\\" + caseName + ".BackUp01", bpath + "\\" + caseName + ".BackUp02");
                         }
 
                         // Write the newest backup file.
-                        File.Copy(CaseFile + ".Notes", bpath + "\\" + slash + ".BackUp01");
+                        File.Copy(CaseFile + ".Notes", bpath + "\\" + caseName + ".BackUp01");
                         Application.DoEvents();
                     }
                 }
@@ -705,8 +699,7 @@ namespace CaseLibrary
         {
             // Create a filename for the backup name.
             string bpath = Path.GetDirectoryName(CaseFile) + "\\Backup";
-            string slash = Path.GetFileName(CaseFile);
-            DirectoryInfo bPath = null;
+            DirectoryInfo bDir = null;
             FileInfo[] bFiles = null;
             bool bFilesOK = true;
             string MsgBody = "";
@@ -716,8 +709,8 @@ namespace CaseLibrary
             {
                 try
                 {
-                    bPath = new DirectoryInfo(bpath);
-                    bFiles = bPath.GetFiles("*.*");
+                    bDir = new DirectoryInfo(bpath);
+                    bFiles = bDir.GetFiles("*.*");
                     if (bFiles != null)
                     {
                         Stream fin;
@@ -746,10 +739,8 @@ namespace CaseLibrary
                             fin = new MemoryStream(bData);
                             cRead = new BinaryReader(fin);
                             m_ID = "";
-                            md_check = new byte[cRead.BaseStream.Length - 33];		// Read to the end of the file -- 33 bytes
-                            md_check = cRead.ReadBytes((int)cRead.BaseStream.Length - 33);
+                            md_check = cRead.ReadBytes((int)cRead.BaseStream.Length - 33);		// Read to the end of the file -- 33 bytes
                             g_hash = GetMd5(md_check);
-                            md_hash = new byte[32];
                             fin.Seek(-32, SeekOrigin.End);
                             md_hash = cRead.ReadBytes(32);
                             md5hash = ByteString(md_hash);
@@ -812,16 +803,14 @@ namespace CaseLibrary
 
         public static string ConvertDate(long InDate)
         {
-            string TimeDate = System.DateTime.FromBinary(InDate).ToString();
-            return TimeDate;
+            return System.DateTime.FromBinary(InDate).ToString();
         }
 
         public static long ConvertDate(string InDate)
         {
-            DateTime sw;
-            DateTime.TryParse(InDate, out sw);
-            Int64 uDate = sw.ToBinary();
-            return uDate;
+            DateTime date;
+            DateTime.TryParse(InDate, out date);
+            return date.ToBinary();
         }
 
         public static string ConvertDate(byte[] dArray)
@@ -958,8 +947,7 @@ namespace CaseLibrary
             FileStream StreamUpdate = new FileStream(CaseFile + ".Plain", FileMode.Open, FileAccess.Read);
             BinaryReader ReadUpdate = new BinaryReader(StreamUpdate);
             int md5start = (int)ReadUpdate.BaseStream.Length - 33;
-            byte[] ReadHash = new byte[md5start];
-            ReadHash = ReadUpdate.ReadBytes(md5start);
+            byte[] ReadHash = ReadUpdate.ReadBytes(md5start);
             string getCode = GetMd5(ReadHash);
             ReadUpdate.Close();
             StreamUpdate.Close();
