@@ -741,7 +741,7 @@ namespace CaseNotes
 
             // Twenty tab stops, each 6 pixels, are set on the current selection for note text.
             int[] RTBTabs = new int[20];
-            for (int ii = 0; ii < 20; ii++)
+            for (int ii = 0; ii < RTBTabs.Length; ii++)
             {
                 RTBTabs[ii] = 6;
             }
@@ -813,7 +813,7 @@ namespace CaseNotes
                     this.tabControl.TabPages.Add(NewPage);
                     // Add focus to the new tab so keystrokes go to that tab
                     this.tabControl.SelectedTab = NewPage;
-                    NewPage.Name = TabTitles[TLoop].ToString();
+                    NewPage.Name = TabTitles[TLoop];
 
                     NoFlickerRTF NewTab = new NoFlickerRTF();
                     NewTab.Dock = DockStyle.Fill;
@@ -830,7 +830,7 @@ namespace CaseNotes
                     NewTab.Clear();
                     NewTab.SelectionStart = NewTab.TextLength;
                     NewTab.SelectionFont = new Font("Arial", 10F, FontStyle.Bold | FontStyle.Underline);
-                    NewTab.SelectedText += TabTitles[TLoop].ToString() + "\n\n";
+                    NewTab.SelectedText += TabTitles[TLoop] + "\n\n";
                     NewTab.SelectionFont = new Font(CaseLib.NoteFont, Convert.ToInt16(CaseLib.NoteSize), FontStyle.Regular);
                     NewTab.TextChanged += new System.EventHandler(this.MyTextChanged);
                     NewTab.SelectionChanged += new System.EventHandler(this.Selection_Changed);
@@ -856,7 +856,7 @@ namespace CaseNotes
 
             NoFlickerRTF AuditTab = new NoFlickerRTF();
             AuditTab.Dock = DockStyle.Fill;
-            AuditTab.Name = auditPage.Name.ToString();
+            AuditTab.Name = auditPage.Name;
             AuditTab.Font = new Font("Courier New", 10F, FontStyle.Regular);
             AuditTab.ReadOnly = true;
             AuditTab.BackColor = Color.White;
@@ -1319,68 +1319,68 @@ namespace CaseNotes
             {
                 // User tab N lives at TabPage index N, matching the layout built in CreateTabs.
                 // Controls[0] is the single rich-text box on each page.
-                TabPage auditTabPage = this.tabControl.TabPages[1];
-                NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                TabPage useTabPage = this.tabControl.TabPages[1];
+                NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
                 // Cases marked "NR" keep user tab content as RTF, while the other versions keep
                 // plain text. WriteExistTabData2RTBox reads it back the same way.
                 if (CaseLib.DataVersion != "NR")
                 {
-                    CaseLib.ExistTab1Data = Arich.Text;
+                    CaseLib.ExistTab1Data = useTabBox.Text;
                 }
                 else
                 {
-                    CaseLib.ExistTab1Data = Arich.Rtf;
+                    CaseLib.ExistTab1Data = useTabBox.Rtf;
                 }
-                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + auditTabPage.Name + "'.");
+                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + useTabPage.Name + "'.");
             }
 
             if (NoteNum > 1)
             {
-                TabPage auditTabPage = this.tabControl.TabPages[2];
-                NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                TabPage useTabPage = this.tabControl.TabPages[2];
+                NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
                 if (CaseLib.DataVersion != "NR")
                 {
-                    CaseLib.ExistTab2Data = Arich.Text;
+                    CaseLib.ExistTab2Data = useTabBox.Text;
                 }
                 else
                 {
-                    CaseLib.ExistTab2Data = Arich.Rtf;
+                    CaseLib.ExistTab2Data = useTabBox.Rtf;
                 }
-                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + auditTabPage.Name + "'.");
+                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + useTabPage.Name + "'.");
             }
 
             if (NoteNum > 2)
             {
-                TabPage auditTabPage = this.tabControl.TabPages[3];
-                NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                TabPage useTabPage = this.tabControl.TabPages[3];
+                NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
                 if (CaseLib.DataVersion != "NR")
                 {
-                    CaseLib.ExistTab3Data = Arich.Text;
+                    CaseLib.ExistTab3Data = useTabBox.Text;
                 }
                 else
                 {
-                    CaseLib.ExistTab3Data = Arich.Rtf;
+                    CaseLib.ExistTab3Data = useTabBox.Rtf;
                 }
-                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + auditTabPage.Name + "'.");
+                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + useTabPage.Name + "'.");
             }
 
             if (NoteNum > 3)
             {
-                TabPage auditTabPage = this.tabControl.TabPages[4];
-                NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                TabPage useTabPage = this.tabControl.TabPages[4];
+                NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
                 if (CaseLib.DataVersion != "NR")
                 {
-                    CaseLib.ExistTab4Data = Arich.Text;
+                    CaseLib.ExistTab4Data = useTabBox.Text;
                 }
                 else
                 {
-                    CaseLib.ExistTab4Data = Arich.Rtf;
+                    CaseLib.ExistTab4Data = useTabBox.Rtf;
                 }
-                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + auditTabPage.Name + "'.");
+                CaseLib.WriteAudit(PFileWriter, "User Tab data updated for '" + useTabPage.Name + "'.");
             }
             PFileWriter.Close();
             PFile.Close();
@@ -1393,75 +1393,75 @@ namespace CaseNotes
             {
                 if (NoteNum > 0)
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[1];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[1];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
-                    Arich.Clear();
+                    useTabBox.Clear();
                     // Non-"NR" tab data is plain text, so it is inserted with the note font at 10
                     // points. "NR" data carries its own formatting in RTF.
                     if (CaseLib.DataVersion != "NR")
                     {
-                        Arich.SelectionStart = Arich.TextLength;
-                        Arich.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
-                        Arich.SelectedText = CaseLib.ExistTab1Data;
+                        useTabBox.SelectionStart = useTabBox.TextLength;
+                        useTabBox.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
+                        useTabBox.SelectedText = CaseLib.ExistTab1Data;
                     }
                     else
                     {
-                        Arich.Rtf = CaseLib.ExistTab1Data;
+                        useTabBox.Rtf = CaseLib.ExistTab1Data;
                     }
                 }
 
                 if (NoteNum > 1)
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[2];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[2];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
-                    Arich.Clear();
+                    useTabBox.Clear();
                     if (CaseLib.DataVersion != "NR")
                     {
-                        Arich.SelectionStart = Arich.TextLength;
-                        Arich.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
-                        Arich.SelectedText = CaseLib.ExistTab2Data;
+                        useTabBox.SelectionStart = useTabBox.TextLength;
+                        useTabBox.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
+                        useTabBox.SelectedText = CaseLib.ExistTab2Data;
                     }
                     else
                     {
-                        Arich.Rtf = CaseLib.ExistTab2Data;
+                        useTabBox.Rtf = CaseLib.ExistTab2Data;
                     }
                 }
 
                 if (NoteNum > 2)
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[3];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[3];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
-                    Arich.Clear();
+                    useTabBox.Clear();
                     if (CaseLib.DataVersion != "NR")
                     {
-                        Arich.SelectionStart = Arich.TextLength;
-                        Arich.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
-                        Arich.SelectedText = CaseLib.ExistTab3Data;
+                        useTabBox.SelectionStart = useTabBox.TextLength;
+                        useTabBox.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
+                        useTabBox.SelectedText = CaseLib.ExistTab3Data;
                     }
                     else
                     {
-                        Arich.Rtf = CaseLib.ExistTab3Data;
+                        useTabBox.Rtf = CaseLib.ExistTab3Data;
                     }
                 }
 
                 if (NoteNum > 3)
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[4];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[4];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
 
-                    Arich.Clear();
+                    useTabBox.Clear();
                     if (CaseLib.DataVersion != "NR")
                     {
-                        Arich.SelectionStart = Arich.TextLength;
-                        Arich.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
-                        Arich.SelectedText = CaseLib.ExistTab4Data;
+                        useTabBox.SelectionStart = useTabBox.TextLength;
+                        useTabBox.SelectionFont = new Font(CaseLib.NoteFont, 10F, FontStyle.Regular);
+                        useTabBox.SelectedText = CaseLib.ExistTab4Data;
                     }
                     else
                     {
-                        Arich.Rtf = CaseLib.ExistTab4Data;
+                        useTabBox.Rtf = CaseLib.ExistTab4Data;
                     }
                 }
             }
@@ -1864,55 +1864,55 @@ namespace CaseNotes
                 // Print Case Tab 1
                 if (CaseLib.Tabs2Print.Contains("1"))
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[1];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[1];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
                     T1.DocumentName = CaseLib.CaseMetaData[1, 1] + " " + CaseLib.CaseMetaData[15, 0];
 
-                    this.menuFilePrint(Arich, T1.DocumentName);
+                    this.menuFilePrint(useTabBox, T1.DocumentName);
 
                     CaseLib.WriteAudit(PFileWriter,
-                        auditTabPage.Name.ToString() + " data sent to printer:" + "\n" +
+                        useTabPage.Name + " data sent to printer:" + "\n" +
                         T1.PrinterSettings.PrinterName);
                 }
 
                 // Print Case Tab 2
                 if (CaseLib.Tabs2Print.Contains("2"))
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[2];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[2];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
                     T2.DocumentName = CaseLib.CaseMetaData[1, 1] + " " + CaseLib.CaseMetaData[15, 1];
 
-                    this.menuFilePrint(Arich, T2.DocumentName);
+                    this.menuFilePrint(useTabBox, T2.DocumentName);
 
                     CaseLib.WriteAudit(PFileWriter,
-                        auditTabPage.Name.ToString() + " data sent to printer:" + "\n" +
+                        useTabPage.Name + " data sent to printer:" + "\n" +
                         T2.PrinterSettings.PrinterName);
                 }
 
                 // Print Case Tab 3
                 if (CaseLib.Tabs2Print.Contains("3"))
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[3];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[3];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
                     T3.DocumentName = CaseLib.CaseMetaData[1, 1] + " " + CaseLib.CaseMetaData[16, 0];
 
-                    this.menuFilePrint(Arich, T3.DocumentName);
+                    this.menuFilePrint(useTabBox, T3.DocumentName);
 
                     CaseLib.WriteAudit(PFileWriter,
-                        auditTabPage.Name.ToString() + " data sent to printer:" + "\n" +
+                        useTabPage.Name + " data sent to printer:" + "\n" +
                         T3.PrinterSettings.PrinterName);
                 }
                 // Print Case Tab 4
                 if (CaseLib.Tabs2Print.Contains("4"))
                 {
-                    TabPage auditTabPage = this.tabControl.TabPages[4];
-                    NoFlickerRTF Arich = (NoFlickerRTF)auditTabPage.Controls[0];
+                    TabPage useTabPage = this.tabControl.TabPages[4];
+                    NoFlickerRTF useTabBox = (NoFlickerRTF)useTabPage.Controls[0];
                     T4.DocumentName = CaseLib.CaseMetaData[1, 1] + " " + CaseLib.CaseMetaData[16, 1];
 
-                    this.menuFilePrint(Arich, T4.DocumentName);
+                    this.menuFilePrint(useTabBox, T4.DocumentName);
 
                     CaseLib.WriteAudit(PFileWriter,
-                        auditTabPage.Name.ToString() + " data sent to printer:" + "\n" +
+                        useTabPage.Name + " data sent to printer:" + "\n" +
                         T4.PrinterSettings.PrinterName);
                 }
                 // Print Audit Log
@@ -2062,7 +2062,7 @@ namespace CaseNotes
         private void TabButton_Changed(Object sender, EventArgs e)
         {
             // Show the formatting buttons only on user tabs of rich-text cases
-            if (this.tabControl.SelectedIndex == 0 | this.tabControl.SelectedTab.Name.ToString() == "AuditRTF")
+            if (this.tabControl.SelectedIndex == 0 | this.tabControl.SelectedTab.Name == "AuditRTF")
             {
                 this.MenuButtons(false);
                 return;
@@ -2134,7 +2134,6 @@ namespace CaseNotes
         {
             TabPage theTabPage = this.tabControl.TabPages[this.tabControl.SelectedIndex];
             NoFlickerRTF activeRTBox = (NoFlickerRTF)theTabPage.Controls[0];
-            Font SelFont = activeRTBox.SelectionFont;
 
             // Copy Button
             if (activeRTBox.SelectedText.Length > 0) activeRTBox.Copy();
@@ -2144,7 +2143,6 @@ namespace CaseNotes
         {
             TabPage theTabPage = this.tabControl.TabPages[this.tabControl.SelectedIndex];
             NoFlickerRTF activeRTBox = (NoFlickerRTF)theTabPage.Controls[0];
-            Font SelFont = activeRTBox.SelectionFont;
 
             // Paste Button
             if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) | Clipboard.GetDataObject().GetDataPresent(DataFormats.Bitmap) |
