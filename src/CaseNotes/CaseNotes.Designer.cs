@@ -46,7 +46,7 @@ namespace CaseNotes
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.undoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
             this.cutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.copyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -57,7 +57,7 @@ namespace CaseNotes
             this.preferencesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ClearMRUListMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripVaildateBackups = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripValidateBackups = new System.Windows.Forms.ToolStripMenuItem();
             this.ResetScreenPosMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.caseNotesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.FindtoolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -77,25 +77,25 @@ namespace CaseNotes
             this.FindStripButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripPrefs = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton1 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton3 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator11 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripAbout = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator12 = new System.Windows.Forms.ToolStripSeparator();
             this.FontColour = new System.Windows.Forms.ToolStripButton();
             this.SizeButton = new System.Windows.Forms.ToolStripComboBox();
             this.FontButton = new System.Windows.Forms.ToolStripComboBox();
-            this.toolStripButton6 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator13 = new System.Windows.Forms.ToolStripSeparator();
             this.Indent = new System.Windows.Forms.ToolStripButton();
             this.Outdent = new System.Windows.Forms.ToolStripButton();
             this.BulletList = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton11 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator16 = new System.Windows.Forms.ToolStripSeparator();
             this.TextRight = new System.Windows.Forms.ToolStripButton();
             this.TextCenter = new System.Windows.Forms.ToolStripButton();
             this.TextLeft = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton8 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator15 = new System.Windows.Forms.ToolStripSeparator();
             this.toolBarUnder = new System.Windows.Forms.ToolStripButton();
             this.toolBarItalic = new System.Windows.Forms.ToolStripButton();
             this.toolBarBold = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton7 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripSeparator14 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripPasteButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripCopyButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripCutButton = new System.Windows.Forms.ToolStripButton();
@@ -250,7 +250,7 @@ namespace CaseNotes
             // editToolStripMenuItem
             // 
             this.editToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
+            this.undoToolStripMenuItem,
             this.toolStripSeparator9,
             this.cutToolStripMenuItem,
             this.copyToolStripMenuItem,
@@ -261,11 +261,11 @@ namespace CaseNotes
             this.editToolStripMenuItem.Size = new System.Drawing.Size(39, 20);
             this.editToolStripMenuItem.Text = "Edit";
             // 
-            // toolStripMenuItem1
+            // undoToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(144, 22);
-            this.toolStripMenuItem1.Text = "Undo";
+            this.undoToolStripMenuItem.Name = "undoToolStripMenuItem";
+            this.undoToolStripMenuItem.Size = new System.Drawing.Size(144, 22);
+            this.undoToolStripMenuItem.Text = "Undo";
             // 
             // toolStripSeparator9
             // 
@@ -319,7 +319,7 @@ namespace CaseNotes
             this.preferencesToolStripMenuItem,
             this.ClearMRUListMenu,
             this.toolStripSeparator7,
-            this.toolStripVaildateBackups,
+            this.toolStripValidateBackups,
             this.ResetScreenPosMenuItem,
             this.caseNotesToolStripMenuItem,
             this.FindtoolStripMenuItem,
@@ -350,14 +350,14 @@ namespace CaseNotes
             this.toolStripSeparator7.Name = "toolStripSeparator7";
             this.toolStripSeparator7.Size = new System.Drawing.Size(210, 6);
             // 
-            // toolStripVaildateBackups
+            // toolStripValidateBackups
             // 
-            this.toolStripVaildateBackups.Enabled = false;
-            this.toolStripVaildateBackups.Image = global::CaseNotes.Properties.Resources.check2;
-            this.toolStripVaildateBackups.Name = "toolStripVaildateBackups";
-            this.toolStripVaildateBackups.Size = new System.Drawing.Size(213, 22);
-            this.toolStripVaildateBackups.Text = "Validate Case File Backups";
-            this.toolStripVaildateBackups.Click += new System.EventHandler(this.toolStripVaildateBackups_Click);
+            this.toolStripValidateBackups.Enabled = false;
+            this.toolStripValidateBackups.Image = global::CaseNotes.Properties.Resources.check2;
+            this.toolStripValidateBackups.Name = "toolStripValidateBackups";
+            this.toolStripValidateBackups.Size = new System.Drawing.Size(213, 22);
+            this.toolStripValidateBackups.Text = "Validate Case File Backups";
+            this.toolStripValidateBackups.Click += new System.EventHandler(this.toolStripValidateBackups_Click);
             // 
             // ResetScreenPosMenuItem
             // 
@@ -433,25 +433,25 @@ namespace CaseNotes
             this.FindStripButton,
             this.toolStripSeparator2,
             this.toolStripPrefs,
-            this.toolStripButton1,
-            this.toolStripButton2,
-            this.toolStripButton3,
+            this.toolStripSeparator11,
+            this.toolStripAbout,
+            this.toolStripSeparator12,
             this.FontColour,
             this.SizeButton,
             this.FontButton,
-            this.toolStripButton6,
+            this.toolStripSeparator13,
             this.Indent,
             this.Outdent,
             this.BulletList,
-            this.toolStripButton11,
+            this.toolStripSeparator16,
             this.TextRight,
             this.TextCenter,
             this.TextLeft,
-            this.toolStripButton8,
+            this.toolStripSeparator15,
             this.toolBarUnder,
             this.toolBarItalic,
             this.toolBarBold,
-            this.toolStripButton7,
+            this.toolStripSeparator14,
             this.toolStripPasteButton,
             this.toolStripCopyButton,
             this.toolStripCutButton});
@@ -583,28 +583,28 @@ namespace CaseNotes
             this.toolStripPrefs.MouseHover += new System.EventHandler(this.toolStripPrefs_MouseHover);
             this.toolStripPrefs.Click += new System.EventHandler(this.toolStripPrefs_Click);
             // 
-            // toolStripButton1
+            // toolStripSeparator11
             // 
-            this.toolStripButton1.Name = "toolStripButton1";
-            this.toolStripButton1.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator11.Name = "toolStripSeparator11";
+            this.toolStripSeparator11.Size = new System.Drawing.Size(6, 25);
             // 
-            // toolStripButton2
+            // toolStripAbout
             // 
-            this.toolStripButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton2.Image = global::CaseNotes.Properties.Resources.Help1;
-            this.toolStripButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripButton2.Name = "toolStripButton2";
-            this.toolStripButton2.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButton2.Text = "toolStripButton2";
-            this.toolStripButton2.ToolTipText = "About CaseNotes";
-            this.toolStripButton2.MouseHover += new System.EventHandler(this.toolStripButton2_MouseHover);
-            this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.toolStripAbout.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolStripAbout.Image = global::CaseNotes.Properties.Resources.Help1;
+            this.toolStripAbout.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.toolStripAbout.Name = "toolStripAbout";
+            this.toolStripAbout.Size = new System.Drawing.Size(23, 22);
+            this.toolStripAbout.Text = "toolStripButton2";
+            this.toolStripAbout.ToolTipText = "About CaseNotes";
+            this.toolStripAbout.MouseHover += new System.EventHandler(this.toolStripAbout_MouseHover);
+            this.toolStripAbout.Click += new System.EventHandler(this.toolStripAbout_Click);
             // 
-            // toolStripButton3
+            // toolStripSeparator12
             // 
-            this.toolStripButton3.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton3.Name = "toolStripButton3";
-            this.toolStripButton3.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator12.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator12.Name = "toolStripSeparator12";
+            this.toolStripSeparator12.Size = new System.Drawing.Size(6, 25);
             // 
             // FontColour
             // 
@@ -635,11 +635,11 @@ namespace CaseNotes
             this.FontButton.Text = "Select a typeface";
             this.FontButton.SelectedIndexChanged += new System.EventHandler(this.FontButton_Click);
             // 
-            // toolStripButton6
+            // toolStripSeparator13
             // 
-            this.toolStripButton6.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton6.Name = "toolStripButton6";
-            this.toolStripButton6.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator13.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator13.Name = "toolStripSeparator13";
+            this.toolStripSeparator13.Size = new System.Drawing.Size(6, 25);
             // 
             // Indent
             // 
@@ -675,11 +675,11 @@ namespace CaseNotes
             this.BulletList.Text = "Bullet List";
             this.BulletList.Click += new System.EventHandler(this.BulletList_Click);
             // 
-            // toolStripButton11
+            // toolStripSeparator16
             // 
-            this.toolStripButton11.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton11.Name = "toolStripButton11";
-            this.toolStripButton11.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator16.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator16.Name = "toolStripSeparator16";
+            this.toolStripSeparator16.Size = new System.Drawing.Size(6, 25);
             // 
             // TextRight
             // 
@@ -717,11 +717,11 @@ namespace CaseNotes
             this.TextLeft.Text = "Align left";
             this.TextLeft.Click += new System.EventHandler(this.TextLeft_Click);
             // 
-            // toolStripButton8
+            // toolStripSeparator15
             // 
-            this.toolStripButton8.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton8.Name = "toolStripButton8";
-            this.toolStripButton8.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator15.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator15.Name = "toolStripSeparator15";
+            this.toolStripSeparator15.Size = new System.Drawing.Size(6, 25);
             // 
             // toolBarUnder
             // 
@@ -759,11 +759,11 @@ namespace CaseNotes
             this.toolBarBold.Text = "Bold";
             this.toolBarBold.Click += new System.EventHandler(this.toolBarBold_Click);
             // 
-            // toolStripButton7
+            // toolStripSeparator14
             // 
-            this.toolStripButton7.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.toolStripButton7.Name = "toolStripButton7";
-            this.toolStripButton7.Size = new System.Drawing.Size(6, 25);
+            this.toolStripSeparator14.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.toolStripSeparator14.Name = "toolStripSeparator14";
+            this.toolStripSeparator14.Size = new System.Drawing.Size(6, 25);
             // 
             // toolStripPasteButton
             // 

@@ -73,10 +73,10 @@ namespace CaseNotes
         private int[] PrintStartPos = new int[300];
         private ToolStripMenuItem SetupToolStripMenuItem;
         private ToolStripButton FindStripButton;
-        private ToolStripSeparator toolStripButton1;
-        private ToolStripButton toolStripButton2;
+        private ToolStripSeparator toolStripSeparator11;
+        private ToolStripButton toolStripAbout;
         private PageSetupDialog pageSetupDialog;
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem undoToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator9;
         private ToolStripSeparator toolStripSeparator10;
         private ToolStripMenuItem selectAllToolStripMenuItem;
@@ -85,30 +85,30 @@ namespace CaseNotes
         private ToolStripButton toolStripCutButton;
         private ToolStripButton toolStripCopyButton;
         private ToolStripButton toolStripPasteButton;
-        private ToolStripSeparator toolStripButton7;
+        private ToolStripSeparator toolStripSeparator14;
         private ToolStripButton toolBarBold;
         private ToolStripButton toolBarItalic;
         private ToolStripButton toolBarUnder;
-        private ToolStripSeparator toolStripButton8;
+        private ToolStripSeparator toolStripSeparator15;
         private ToolStripButton TextLeft;
         private ToolStripButton TextCenter;
         private ToolStripButton TextRight;
-        private ToolStripSeparator toolStripButton11;
+        private ToolStripSeparator toolStripSeparator16;
         private ToolStripButton BulletList;
         private ToolStripButton Outdent;
         private ToolStripButton Indent;
-        private ToolStripSeparator toolStripButton6;
+        private ToolStripSeparator toolStripSeparator13;
         private ToolStripComboBox FontButton;
         private ToolStripComboBox SizeButton;
         private ToolStripButton FontColour;
         private SaveFileDialog saveFileDialog1;
-        private ToolStripSeparator toolStripButton3;
+        private ToolStripSeparator toolStripSeparator12;
 
         private ContextMenu CNpopUpMenu;
         private ContextMenu UTpopUpMenu;
         private string FileNameOnly;
         private ToolStripMenuItem ResetScreenPosMenuItem;
-        private ToolStripMenuItem toolStripVaildateBackups;
+        private ToolStripMenuItem toolStripValidateBackups;
 
         public CaseNotes(String[] args)
         {
@@ -227,12 +227,12 @@ namespace CaseNotes
             newf.ShowDialog();
         }
 
-        private void toolStripButton2_MouseHover(object sender, EventArgs e)
+        private void toolStripAbout_MouseHover(object sender, EventArgs e)
         {
             WriteNewStatus("About CaseNotes");
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void toolStripAbout_Click(object sender, EventArgs e)
         {
             aboutToolStripMenuItem.PerformClick();
         }
@@ -1492,7 +1492,7 @@ namespace CaseNotes
             this.FindtoolStripMenuItem.Enabled = true;
             this.FindStripButton.Enabled = true;
 
-            this.toolStripVaildateBackups.Enabled = true;
+            this.toolStripValidateBackups.Enabled = true;
 
             // reset all the file dirty flags
             CaseLib.CaseFileDirty = false;
@@ -1532,7 +1532,7 @@ namespace CaseNotes
             this.FindtoolStripMenuItem.Enabled = false;
             this.FindStripButton.Enabled = false;
 
-            this.toolStripVaildateBackups.Enabled = false;
+            this.toolStripValidateBackups.Enabled = false;
 
             this.caseTextBox.Visible = false;
             this.caseTextBox.Enabled = false;
@@ -2097,10 +2097,10 @@ namespace CaseNotes
             this.FontButton.Visible = State;
             this.SizeButton.Visible = State;
             this.FontColour.Visible = State;
-            this.toolStripButton6.Visible = State;
-            this.toolStripButton7.Visible = State;
-            this.toolStripButton8.Visible = State;
-            this.toolStripButton11.Visible = State;
+            this.toolStripSeparator13.Visible = State;
+            this.toolStripSeparator14.Visible = State;
+            this.toolStripSeparator15.Visible = State;
+            this.toolStripSeparator16.Visible = State;
         }
 
         private void Selection_Changed(Object sender, EventArgs e)
@@ -2452,7 +2452,7 @@ namespace CaseNotes
             }
         }
 
-        private void toolStripVaildateBackups_Click(object sender, EventArgs e)
+        private void toolStripValidateBackups_Click(object sender, EventArgs e)
         {
             CaseLib.CheckBackups();
         }

@@ -109,7 +109,7 @@ namespace CaseNotes.Tests
 
             File.AppendAllText(backups[1], "x");
             Ui.Reply("Case File Backup Integrity Test", DialogResult.OK);
-            Ui.Item(main, "toolStripVaildateBackups").PerformClick();
+            Ui.Item(main, "toolStripValidateBackups").PerformClick();
             Ui.AllAnswered();
             Assert.Contains("BackUp01 integrity intact.", Ui.Messages[0]);
             Assert.Contains("BackUp02 appears corrupt.", Ui.Messages[0]);
