@@ -42,7 +42,7 @@ namespace CaseNotes
             Place(TitleBox, "TitleBox", 110, 10, 440);
             AddLabel("Label", 10, 43);
             AddLabel("Value", 180, 43);
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < LabelBoxes.Length; i++)
             {
                 LabelBoxes[i] = Place(new TextBox(), "LabelBox" + i, 10, 63 + i * 25, 160);
                 ValueBoxes[i] = Place(new TextBox(), "ValueBox" + i, 180, 63 + i * 25, 370);
@@ -55,8 +55,8 @@ namespace CaseNotes
             StatusBox.SelectedIndex = 0;
             AddLabel("User tabs", 10, 348);
             Place(TabCountBox, "TabCountBox", 110, 345, 50);
-            TabCountBox.Maximum = 4;
-            for (int i = 0; i < 4; i++)
+            TabCountBox.Maximum = TabTitleBoxes.Length;
+            for (int i = 0; i < TabTitleBoxes.Length; i++)
             {
                 TabTitleBoxes[i] = Place(new TextBox(), "TabTitleBox" + i, 10 + i * 137, 375, 130);
                 TabTitleBoxes[i].Text = "User Tab " + (i + 1);
@@ -207,7 +207,7 @@ namespace CaseNotes
                 byte[] old = File.ReadAllBytes(CaseLib.CaseFile + ".Plain");
                 int after = Convert.ToInt32(CaseLib.CaseMetaData[13, 0]) + 33;
                 prefix = new byte[23];
-                Array.Copy(old, prefix, 23);
+                Array.Copy(old, prefix, prefix.Length);
                 rest = new byte[old.Length - after];
                 Array.Copy(old, after, rest, 0, rest.Length);
             }
@@ -215,7 +215,7 @@ namespace CaseNotes
             CaseLib.CaseTabTitle = TitleBox.Text;
             CaseLib.CaseMetaData[13, 1] = Convert.ToString(StatusBox.SelectedIndex);
             int rows = 1;
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < LabelBoxes.Length; i++)
             {
                 if (LabelBoxes[i].Text != "" || ValueBoxes[i].Text != "")
                 {
@@ -223,7 +223,7 @@ namespace CaseNotes
                 }
             }
             CaseLib.CaseMetaData[0, 0] = Convert.ToString(rows);
-            for (int i = 1; i <= 10; i++)
+            for (int i = 1; i <= LabelBoxes.Length; i++)
             {
                 CaseLib.CaseMetaData[i, 0] = i <= rows ? LabelBoxes[i - 1].Text : null;
                 CaseLib.CaseMetaData[i, 1] = i <= rows ? ValueBoxes[i - 1].Text : null;
